@@ -1,0 +1,3 @@
+public delegate void LoadingLevelDelegate();
+
+public delegate void PauseMenuDelegate();
