@@ -356,6 +356,7 @@ public class GameManager : MonoBehaviour {
 		float timeOut=0;
 		if(!Statics.FBReadOK) {
 			Statics.FBWaitForAnswer=true;
+			FacebookAndroid.loginWithReadPermissions(Statics.FBReadPerms.Split(','));
 			timeOut=0;
 			while(Statics.FBWaitForAnswer) {
 				yield return new WaitForEndOfFrame();	
@@ -370,6 +371,7 @@ public class GameManager : MonoBehaviour {
 		}
 		if(!Statics.FBWriteOK) {
 			Statics.FBWaitForAnswer=true;
+			FacebookAndroid.reauthorizeWithPublishPermissions(Statics.FBWritePerms.Split(','));
 			timeOut=0;
 			while(Statics.FBWaitForAnswer) {
 				yield return new WaitForEndOfFrame();	

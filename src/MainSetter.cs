@@ -28,6 +28,10 @@ public class MainSetter : MonoBehaviour {
 		Statics.revmob = RevMob.Start(MainSetter.revMobAppIds, this.gameObject.name);// Start the RevMob SDK
 
 		if(Statics.hasFB()) Statics.FBWasAuthorized=true; //Mark this because we are setup the authorization update, so we can access Facebook functions
+		FacebookManager.sessionOpenedEvent += Statics.FBsessionOpened;
+		FacebookManager.loginFailedEvent += Statics.FBLoginFailed;
+		FacebookManager.reauthorizationSucceededEvent += Statics.FBreauthorizationSucceeded;
+		FacebookManager.reauthorizationFailedEvent += Statics.FBreauthorizationFailed;
 		string p="";
 		string i="";
 		AppLovin.InitializeSdk();

@@ -74,6 +74,7 @@ public class MenuManager : MonoBehaviour
     }
     void ConnectFB()
     {
+        StartCoroutine(_ConnectFB());
     }
     IEnumerator _ConnectFB()
     {
@@ -82,6 +83,7 @@ public class MenuManager : MonoBehaviour
         if (!Statics.FBReadOK)
         {
             Statics.FBWaitForAnswer = true;
+            FacebookAndroid.loginWithReadPermissions(Statics.FBReadPerms.Split(','));
             timeOut = 0f;
             while (Statics.FBWaitForAnswer)
             {
@@ -102,6 +104,7 @@ public class MenuManager : MonoBehaviour
         if (!Statics.FBWriteOK)
         {
             Statics.FBWaitForAnswer = true;
+            FacebookAndroid.reauthorizeWithPublishPermissions(Statics.FBWritePerms.Split(','));
             timeOut = 0f;
             while (Statics.FBWaitForAnswer)
             {
