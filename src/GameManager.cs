@@ -271,6 +271,7 @@ public class GameManager : MonoBehaviour {
 		case "10000_gems":
 			Statics.SetGems(cg+=10000);
 			
+			if(Statics.currentAndroidStore == AndroidStore.Google) GoogleIAB.consumeProduct(SKU);
 			EtceteraAndroid.showAlert("Success","10,000 gems added to your stash!","OK");
 			break;
 		case "50000_gems":

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using AnimationOrTween;
 using UnityEngine;
 using Xunit;
@@ -12,15 +13,16 @@ public static class Game
 {
     public const float Dt = 1f / 60f;
     public static StringWriter Out;
+    static readonly FieldInfo[] staticsFields = typeof(Statics).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral).ToArray();
+    static readonly object[] firstValues = staticsFields.Select(f => f.GetValue(null)).ToArray();
 
-    /// <summary>No world, no saved data, Statics and the audio volumes as at first start.</summary>
+    /// <summary>No world, no saved data, Statics as at first start.</summary>
     public static void Clean()
     {
         Engine.Reset();
         PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "RetroRacingTests.txt");
         PlayerPrefs.DeleteAll();
-        typeof(Statics).TypeInitializer.Invoke(null, null);
-        typeof(AudioController).TypeInitializer.Invoke(null, null);
+        for (int i = 0; i < staticsFields.Length; i++) staticsFields[i].SetValue(null, firstValues[i]);
         Application.platform = RuntimePlatform.Android;
         EtceteraAndroid.alert = null;
         Console.SetOut(Out = new StringWriter());
