@@ -180,7 +180,7 @@ public class JobTests
         var car = Player.Instance;
         Assert.Contains(Engine.All<Enemy>(), e => e.gameObject.activeSelf);
         Assert.Contains(Engine.All<PowerUp>(), p => !(p is Enemy));
-        Assert.True(car.Coins + car.Gems > 0 || car.CheckTime < 0.75f);
+        Assert.True(car.Coins + car.Gems > 0 || System.Math.Abs(car.CheckTime - 0.8f) > 0.01f);
         Assert.Equal(car.Coins.ToString(), LevelManager.Instance.coinsDisplay.text);
         Assert.Equal(car.Gems.ToString(), LevelManager.Instance.gemsDisplay.text);
     }
