@@ -23,7 +23,7 @@ public static class Program
             var menu = Engine.All<MenuManager>().FirstOrDefault();
             switch (words[0])
             {
-                case "alert": EtceteraAndroidManager.alertButtonClicked(line.Substring(6).Trim()); break;
+                case "alert": EtceteraAndroidManager.alertButtonClicked(line.Substring(5).Trim()); break;
                 case "left": Input.held.Clear(); Input.held.Add(KeyCode.LeftArrow); break;
                 case "right": Input.held.Clear(); Input.held.Add(KeyCode.RightArrow); break;
                 case "straight": Input.held.Clear(); break;
