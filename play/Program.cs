@@ -60,6 +60,8 @@ public static class Program
         foreach (var sprite in Engine.All<UISprite>().Where(s => s.spriteName != "")) Console.WriteLine("sprite " + sprite.name + ": " + sprite.spriteName);
         Console.WriteLine("buttons shown: " + string.Join(", ", Engine.All<Transform>().Where(t => t.gameObject.activeSelf && (t.name == "adsButton" || t.name.StartsWith("price"))).Select(t => t.name)));
         foreach (var slider in Engine.All<UISlider>()) Console.WriteLine("slider " + slider.name + ": " + slider.sliderValue);
-        if (Player.Instance) Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "car x: {0:F2}, time left: {1:F2}", Player.Instance.transform.position.x, Player.Instance.CheckTime));
+        var game = Engine.All<GameManager>().FirstOrDefault();
+        if (game) Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "road: {0}, sun {1:0.##}, {2}", game.roadRenderer.material.mainTexture.name, game.sun.intensity, game.rainSystem.isPlaying ? "rain falling" : "no rain"));
+        if (Player.Instance) Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "car {0}{1}, x: {2:F2}, time left: {3:F2}", Player.Instance.name, Player.Instance.invisibilityAura.enabled ? ", invisible" : "", Player.Instance.transform.position.x, Player.Instance.CheckTime));
     }
 }
