@@ -34,7 +34,7 @@ public class LevelManager : MonoBehaviour {
 	PoolingSystem<PowerUp> enemyPool;
 	PoolingSystem<PowerUp>[] pickUpPools;
 	
-	PlayerType runCar;
+	static PlayerType runCar;
 	float enemyTimer;
 	float pickUpTimer;
 	

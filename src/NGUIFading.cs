@@ -17,6 +17,7 @@ public class NGUIFading : MonoBehaviour {
 
     public void FadeOut()
     {
+        fadingIn = false;
         fadingOut = true;
     }
 

@@ -230,7 +230,7 @@ public class Player : MonoBehaviour {
 	}
 	
 	public void PlayCarSound () {
-		if(Preferences.Instance.fxEnabled)
+		if(Preferences.Instance.fxEnabled && !motor_sound.isPlaying)
 			motor_sound.Play ();
 	}
 	

@@ -499,7 +499,7 @@ namespace UnityEngine
 
         public void Play()
         {
-            if (!isPlaying) Console.WriteLine("[sound] " + name);
+            Console.WriteLine("[sound] " + name); // starts the clip again from its start
             isPlaying = true;
         }
 

@@ -167,6 +167,7 @@ public class JobTests
         Engine.Run(0.25f);
         Assert.InRange(car.transform.position.x, 3.5f, 4.5f);
         Assert.True(car.motor_sound.isPlaying);
+        Assert.Single(Game.Out.ToString().Split('\n'), l => l == "[sound] motor_sound");
         Assert.True(Engine.All<Road>().Single().mesh.material.GetTextureOffset("_MainTex").y < 0);
         Assert.True(car.CheckTime < 1);
     }
@@ -331,8 +332,14 @@ public class JobTests
     [Fact]
     public void SmallParts_FadingShadowAndPieces()
     {
-        Game.Menu();
-        var game = Game.Play();
+        Game.Boot();
+        Engine.Run(2.2f);
+        var menuFading = Engine.All<MenuManager>().Single().fading;
+        Game.Press("PlayNow");
+        Engine.Run(1f);
+        Assert.Equal(1, menuFading.fadingSprite.color.a);
+        Engine.Run(0.8f);
+        var game = Engine.All<GameManager>().Single();
         Engine.Run(1.3f);
         Assert.Equal(0, game.fading.fadingSprite.color.a);
         game.fading.FadeOut();
