@@ -335,11 +335,8 @@ public class JobTests
         Game.Boot();
         Engine.Run(2.2f);
         var menuFading = Engine.All<MenuManager>().Single().fading;
-        Game.Press("PlayNow");
-        Engine.Run(1f);
+        var game = Game.Play();
         Assert.Equal(1, menuFading.fadingSprite.color.a);
-        Engine.Run(0.8f);
-        var game = Engine.All<GameManager>().Single();
         Engine.Run(1.3f);
         Assert.Equal(0, game.fading.fadingSprite.color.a);
         game.fading.FadeOut();
