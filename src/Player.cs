@@ -87,16 +87,16 @@ public class Player : MonoBehaviour {
 	
 	Quaternion qTmp;
 	
-	bool a1;
-	bool a2;
-	bool a3;
-	bool a4;
-	bool a5;
-	bool a6;
-	bool a7;
-	bool a8;
-	bool a9;
-	bool a10;
+	bool achieved1Min;
+	bool achieved2Min;
+	bool achieved3Min;
+	bool achieved4Min;
+	bool achieved5Min;
+	bool achieved6Min;
+	bool achieved7Min;
+	bool achieved8Min;
+	bool achieved9Min;
+	bool achieved10Min;
 	
 	// Update is called once per frame
 	void Update () {
@@ -105,44 +105,44 @@ public class Player : MonoBehaviour {
 		
 		if(LevelManager.Instance.levelstate==LevelManager.LevelStates.GAME) {
 			elapsedTime+=Time.deltaTime;
-			if(elapsedTime>=600 && !a10) {
-				a10 = true;
+			if(elapsedTime>=600 && !achieved10Min) {
+				achieved10Min = true;
 				Statics.SubmitAchievement("grp.10min1");
 			}
-			if(elapsedTime>=540 && !a9) {
-				a9 = true;
+			if(elapsedTime>=540 && !achieved9Min) {
+				achieved9Min = true;
 				Statics.SubmitAchievement("grp.9min1");
 			}
-			if(elapsedTime>=480 && !a8) {
-				a8 = true;
+			if(elapsedTime>=480 && !achieved8Min) {
+				achieved8Min = true;
 				Statics.SubmitAchievement("grp.8min1");
 			}
-			if(elapsedTime>=420 && !a7) {
-				a7 = true;
+			if(elapsedTime>=420 && !achieved7Min) {
+				achieved7Min = true;
 				Statics.SubmitAchievement("grp.7min1");
 			}
-			if(elapsedTime>=360 && !a6) {
-				a6 = true;
+			if(elapsedTime>=360 && !achieved6Min) {
+				achieved6Min = true;
 				Statics.SubmitAchievement("grp.6min1");
 			}
-			if(elapsedTime>=300 && !a5) {
-				a5 = true;
+			if(elapsedTime>=300 && !achieved5Min) {
+				achieved5Min = true;
 				Statics.SubmitAchievement("grp.5min1");
 			}
-			if(elapsedTime>=240 && !a4) {
-				a4 = true;
+			if(elapsedTime>=240 && !achieved4Min) {
+				achieved4Min = true;
 				Statics.SubmitAchievement("grp.4min1");
 			}
-			if(elapsedTime>=180 && !a3) {
-				a3 = true;
+			if(elapsedTime>=180 && !achieved3Min) {
+				achieved3Min = true;
 				Statics.SubmitAchievement("grp.3min1");
 			}
-			if(elapsedTime>=120 && !a2) {
-				a2 = true;
+			if(elapsedTime>=120 && !achieved2Min) {
+				achieved2Min = true;
 				Statics.SubmitAchievement("grp.2min1");
 			}
-			if(elapsedTime>=60 && !a1) {
-				a1 = true;
+			if(elapsedTime>=60 && !achieved1Min) {
+				achieved1Min = true;
 				Statics.SubmitAchievement("grp.1MIN1");
 			}
 			

@@ -313,12 +313,12 @@ public class Statics
 
     public static void ShowInterstitial()
     {
-        DiceRoll d2 = rnd.RollDice(1, DiceRoll.DiceType.D3);
-        if (d2.result[0] == 1)
+        DiceRoll roll = rnd.RollDice(1, DiceRoll.DiceType.D3);
+        if (roll.result[0] == 1)
         {
             ChartboostAndroid.showInterstitial();
         }
-        else if (d2.result[0] == 2)
+        else if (roll.result[0] == 2)
         {
             AppLovin.ShowInterstitial();
         }
@@ -335,8 +335,8 @@ public class Statics
 
     public static void ShowMoreApps()
     {
-            DiceRoll d2 = rnd.RollDice(1, DiceRoll.DiceType.D1000);
-            int res = d2.result[0];
+            DiceRoll roll = rnd.RollDice(1, DiceRoll.DiceType.D1000);
+            int res = roll.result[0];
             if((res % 2) == 0)
             {
                 ChartboostAndroid.showMoreApps();
