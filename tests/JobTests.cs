@@ -332,9 +332,7 @@ public class JobTests
     [Fact]
     public void SmallParts_FadingShadowAndPieces()
     {
-        Game.Boot();
-        Engine.Run(2.2f);
-        var menuFading = Engine.All<MenuManager>().Single().fading;
+        var menuFading = Game.Menu().fading;
         var game = Game.Play();
         Assert.Equal(1, menuFading.fadingSprite.color.a);
         Engine.Run(1.3f);
