@@ -254,28 +254,28 @@ public class GameManager : MonoBehaviour {
 	#endif
 	
 	void  ApplyPurchase(string SKU) {
-		int cg = Statics.GetGems();
+		int gems = Statics.GetGems();
 		switch(SKU) {
 		case "1000_gems":
-			Statics.SetGems(cg+=1000);
+			Statics.SetGems(gems+=1000);
 			
 			if(Statics.currentAndroidStore == AndroidStore.Google) GoogleIAB.consumeProduct(SKU);			
 			EtceteraAndroid.showAlert("Success","1,000 gems added to your stash!","OK");
 			break;
 		case "5000_gems":
-			Statics.SetGems(cg+=5000);
+			Statics.SetGems(gems+=5000);
 			
 			if(Statics.currentAndroidStore == AndroidStore.Google) GoogleIAB.consumeProduct(SKU);
 			EtceteraAndroid.showAlert("Success","5,000 gems added to your stash!","OK");
 			break;
 		case "10000_gems":
-			Statics.SetGems(cg+=10000);
+			Statics.SetGems(gems+=10000);
 			
 			if(Statics.currentAndroidStore == AndroidStore.Google) GoogleIAB.consumeProduct(SKU);
 			EtceteraAndroid.showAlert("Success","10,000 gems added to your stash!","OK");
 			break;
 		case "50000_gems":
-			Statics.SetGems(cg+=50000);
+			Statics.SetGems(gems+=50000);
 			
 			if(Statics.currentAndroidStore == AndroidStore.Google) GoogleIAB.consumeProduct(SKU);
 			EtceteraAndroid.showAlert("Success","50,000 gems added to your stash!","OK");
@@ -420,11 +420,11 @@ public class GameManager : MonoBehaviour {
 	
 	void YES_C(){
 		//spend 250 gems to play again		
-		int at=Statics.GetGems();
-        if (at >= 250)
+		int gems=Statics.GetGems();
+        if (gems >= 250)
         {
-            at -= 250;
-			Statics.SetGems(at);
+            gems -= 250;
+			Statics.SetGems(gems);
 			Statics.resuming = true;
 			doCountDown=false;
 			TweenMenuScreen(ref countDownScreen,false);
@@ -565,30 +565,30 @@ public class GameManager : MonoBehaviour {
 	
 	void EtceteraAndroidManager_alertButtonClickedEvent(string obj) {
 		if(obj.Equals("Get Night Road")) {
-			int cg = Statics.GetGems()-10000;
-			Statics.SetGems(cg);
-			totalGems.text=cg.ToString();
+			int gems = Statics.GetGems()-10000;
+			Statics.SetGems(gems);
+			totalGems.text=gems.ToString();
 			Statics.nowHasNight();
 			SetPrePlayChoices();			
 		}
 		if(obj.Equals("Get Rainy Road")) {
-			int cg = Statics.GetGems()-20000;
-			Statics.SetGems(cg);
-			totalGems.text=cg.ToString();
+			int gems = Statics.GetGems()-20000;
+			Statics.SetGems(gems);
+			totalGems.text=gems.ToString();
 			Statics.nowHasRain();
 			SetPrePlayChoices();			
 		}
 		if(obj.Equals("Get Swat Van")) {
-			int cg = Statics.GetGems()-10000;
-			Statics.SetGems(cg);
-			totalGems.text=cg.ToString();			
+			int gems = Statics.GetGems()-10000;
+			Statics.SetGems(gems);
+			totalGems.text=gems.ToString();			
 			Statics.nowHasSwat();
 			SetPrePlayChoices();			
 		}
 		if(obj.Equals("Get Lambo")) {
-			int cg = Statics.GetGems()-30000;
-			Statics.SetGems(cg);
-			totalGems.text=cg.ToString();
+			int gems = Statics.GetGems()-30000;
+			Statics.SetGems(gems);
+			totalGems.text=gems.ToString();
 			Statics.nowHasLambo();
 			SetPrePlayChoices();			
 		}

@@ -32,18 +32,18 @@ public class MainSetter : MonoBehaviour {
 		FacebookManager.loginFailedEvent += Statics.FBLoginFailed;
 		FacebookManager.reauthorizationSucceededEvent += Statics.FBreauthorizationSucceeded;
 		FacebookManager.reauthorizationFailedEvent += Statics.FBreauthorizationFailed;
-		string p="";
-		string i="";
+		string appId="";
+		string appSignature="";
 		AppLovin.InitializeSdk();
 
 #region "AdsAndIAPIDs"
 		
-		p="YOUR_CHARTBOOST_APP_ID"; i="YOUR_CHARTBOOST_APP_SIGNATURE";
+		appId="YOUR_CHARTBOOST_APP_ID"; appSignature="YOUR_CHARTBOOST_APP_SIGNATURE";
 
         GoogleIAB.init(Statics.GoogleIAPLic);
 
 #endregion
-		ChartboostAndroid.init(p,i,true);
+		ChartboostAndroid.init(appId,appSignature,true);
 		ChartboostAndroid.cacheMoreApps();
         ChartboostAndroid.cacheInterstitial(null);
 

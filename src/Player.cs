@@ -160,12 +160,12 @@ public class Player : MonoBehaviour {
 			linearVector.y += Physics.gravity.y*Time.deltaTime;
 			
 			// Para o Carro gerar esses pequenos rotores sem acumular um rotorzao
-			float tmp = maxrotor/2 * linearVector.x/(torqueAcceleration*Time.deltaTime);
+			float angle = maxrotor/2 * linearVector.x/(torqueAcceleration*Time.deltaTime);
 			
 			// THe accelerometer can return nan on OSX if accelerometer emulation is active and mouse is no inside
 			// the window
-			if(! float.IsNaN(tmp))
-				myTransform.localRotation = Quaternion.Euler(0, tmp, 0);
+			if(! float.IsNaN(angle))
+				myTransform.localRotation = Quaternion.Euler(0, angle, 0);
 			
 			controller.Move (linearVector);
 			
