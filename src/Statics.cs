@@ -252,15 +252,13 @@ public class Statics
 
     public static void GetMusicVolume()
     {        
-        float vol = 0;
-        vol = PlayerPrefs.GetFloat("mvol", 80f);
+        float vol = PlayerPrefs.GetFloat("mvol", 80f);
         AudioController.SetCategoryVolume("Music", vol);
     }
 
     public static void GetFXVolume()
     {
-        float vol = 0;
-        vol = PlayerPrefs.GetFloat("mfx", 100f);
+        float vol = PlayerPrefs.GetFloat("mfx", 100f);
         AudioController.SetCategoryVolume("SFX", vol);
     }
 
