@@ -354,11 +354,9 @@ public class GameManager : MonoBehaviour {
 	
 	IEnumerator _FBBrag() {
 		
-		float timeOut=0;
 		if(!Statics.FBReadOK) {
 			Statics.FBWaitForAnswer=true;
 			FacebookAndroid.loginWithReadPermissions(Statics.FBReadPerms.Split(','));
-			timeOut=0;
 			while(Statics.FBWaitForAnswer) {
 				yield return new WaitForEndOfFrame();	
 			}
@@ -373,7 +371,6 @@ public class GameManager : MonoBehaviour {
 		if(!Statics.FBWriteOK) {
 			Statics.FBWaitForAnswer=true;
 			FacebookAndroid.reauthorizeWithPublishPermissions(Statics.FBWritePerms.Split(','));
-			timeOut=0;
 			while(Statics.FBWaitForAnswer) {
 				yield return new WaitForEndOfFrame();	
 			}

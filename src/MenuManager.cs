@@ -79,12 +79,10 @@ public class MenuManager : MonoBehaviour
     IEnumerator _ConnectFB()
     {
 
-        float timeOut = 0f;
         if (!Statics.FBReadOK)
         {
             Statics.FBWaitForAnswer = true;
             FacebookAndroid.loginWithReadPermissions(Statics.FBReadPerms.Split(','));
-            timeOut = 0f;
             while (Statics.FBWaitForAnswer)
             {
                 yield return new WaitForEndOfFrame();
@@ -105,7 +103,6 @@ public class MenuManager : MonoBehaviour
         {
             Statics.FBWaitForAnswer = true;
             FacebookAndroid.reauthorizeWithPublishPermissions(Statics.FBWritePerms.Split(','));
-            timeOut = 0f;
             while (Statics.FBWaitForAnswer)
             {
                 yield return new WaitForEndOfFrame();
