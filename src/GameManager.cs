@@ -257,25 +257,25 @@ public class GameManager : MonoBehaviour {
 		int gems = Statics.GetGems();
 		switch(SKU) {
 		case "1000_gems":
-			Statics.SetGems(gems+=1000);
+			Statics.SetGems(gems+1000);
 			
 			if(Statics.currentAndroidStore == AndroidStore.Google) GoogleIAB.consumeProduct(SKU);			
 			EtceteraAndroid.showAlert("Success","1,000 gems added to your stash!","OK");
 			break;
 		case "5000_gems":
-			Statics.SetGems(gems+=5000);
+			Statics.SetGems(gems+5000);
 			
 			if(Statics.currentAndroidStore == AndroidStore.Google) GoogleIAB.consumeProduct(SKU);
 			EtceteraAndroid.showAlert("Success","5,000 gems added to your stash!","OK");
 			break;
 		case "10000_gems":
-			Statics.SetGems(gems+=10000);
+			Statics.SetGems(gems+10000);
 			
 			if(Statics.currentAndroidStore == AndroidStore.Google) GoogleIAB.consumeProduct(SKU);
 			EtceteraAndroid.showAlert("Success","10,000 gems added to your stash!","OK");
 			break;
 		case "50000_gems":
-			Statics.SetGems(gems+=50000);
+			Statics.SetGems(gems+50000);
 			
 			if(Statics.currentAndroidStore == AndroidStore.Google) GoogleIAB.consumeProduct(SKU);
 			EtceteraAndroid.showAlert("Success","50,000 gems added to your stash!","OK");
