@@ -334,8 +334,7 @@ public class Statics
     public static void ShowMoreApps()
     {
             DiceRoll roll = rnd.RollDice(1, DiceRoll.DiceType.D1000);
-            int res = roll.result[0];
-            if((res % 2) == 0)
+            if((roll.result[0] % 2) == 0)
             {
                 ChartboostAndroid.showMoreApps();
             }
